@@ -8,7 +8,7 @@ public class Radar : MonoBehaviour
 {
     public GameObject[] gr;
     public Transform pltr;
-    PlayerController plc;
+    pPlayer plc;
     GameObject[] animals;
     GameObject[] animals2;
     const float MAXR = 150;

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ZombieController : MonoBehaviour
+{
+    public int inListNumber;
+    public ArenaController myArena;
+}
