@@ -182,6 +182,7 @@ public class BotCarController : MonoBehaviour
   void Update ()
   {
     CheckDistance ();
+    Attack ();
     CheckHealth ();
     UpdateHealthScreen ();
     UpdatePoint ();

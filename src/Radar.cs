@@ -20,7 +20,7 @@ public class Radar : MonoBehaviour
     {
         // A fully transparent white, used to hide icons without deactivating them.
         calpha = new Color(1, 1, 1, 0);
-        Transform pls = GameObject.Find("Car_player").transform;
+        Transform pls = GameObject.Find("PlayerCar" + PlayerPrefs.GetInt("CurrentCar")).transform;
         animals = GameObject.FindGameObjectsWithTag("FIRE");
         animals2 = GameObject.FindGameObjectsWithTag("Waterball");
         gr = GameObject.FindGameObjectsWithTag("radar");

@@ -29,6 +29,8 @@ public class pSpawn : MonoBehaviour {
 
     void Update()
     {
+        tdelay -= Time.deltaTime;
+        if (tdelay < 0) tdelay = 0;
         if (spwns.t == 0)
         {
             dst = Vector3.Distance(transform.position, trpl.position);
