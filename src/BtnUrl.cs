@@ -255,7 +255,7 @@ public class BtnUrl : MonoBehaviour
                     path = "https://play.google.com/store/apps/dev?id=8085854284522946035";
                     break;
             }
-            Application.OpenURL(path);
         }
+        Application.OpenURL(path);
     }
 }
