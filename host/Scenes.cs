@@ -19,7 +19,7 @@ public static class Scenes
         select.money = new Text[0];
         select.NoMoney = Label("NoMoney", canvas, "Not enough gold").gameObject;
         select.NoMoney.SetActive(false);
-        select.Score = Label("Gold", main, "0");
+        select.Score = Label("Gold", canvas, "0");
         select.nameTrain = Label("Name", main, Global.ships[0].name);
         select.spent = Label("Price", main, Global.ships[0].price.ToString());
         select.buttonPrev = Btn("Prev", main, select.Prev);
