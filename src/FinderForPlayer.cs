@@ -22,7 +22,7 @@ public class FinderForPlayer : MonoBehaviour
     public GameObject energyShield;
     public GameObject gameUI;
     public Vector3[] vspawns;
-    public float loseDelay = 2f;
+    public float loseDelay = 1f;
 
     static FinderForPlayer _instance;
     public static FinderForPlayer Instance

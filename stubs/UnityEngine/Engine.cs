@@ -160,9 +160,10 @@ namespace UnityEngine
 
         static void RunStarts()
         {
-            foreach (Component c in Live().Where(c => !c.started && c.awoken))
+            List<Component> waiting;
+            while ((waiting = Live().Where(c => !c.started && c.awoken && Enabled(c)).ToList()).Count > 0)
             {
-                if (Object.Alive(c) && c.gameObject.activeInHierarchy && Enabled(c))
+                foreach (Component c in waiting.Where(c => Object.Alive(c) && c.gameObject.activeInHierarchy))
                 {
                     c.started = true;
                     Call(c, "Start");

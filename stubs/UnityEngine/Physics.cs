@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's physics: plain motion, boxes, casts and contacts. Bodies pass
+// Stand-in for the Unity engine's physics: plain motion under gravity, boxes, casts and contacts. Bodies pass
 // through each other; wheel colliders push, brake and steer the body they belong to.
 using System;
 using System.Collections.Generic;
@@ -30,7 +30,7 @@ namespace UnityEngine
 
         internal void Step(float dt)
         {
-            velocity += force / mass * dt;
+            velocity += force / mass * dt + Vector3.down * 9.81f * dt;
             force = Vector3.zero;
             List<WheelCollider> wheels = Engine.Tree(gameObject).SelectMany(g => g.components).OfType<WheelCollider>().ToList();
             if (wheels.Count > 0)
