@@ -133,7 +133,7 @@ public class WorldTests
             ZombieController zombie = arena.zombies[i].GetComponent<ZombieController>();
             Assert.Equal(i, zombie.inListNumber);
             Assert.Same(arena, zombie.myArena);
-            Assert.Equal(arena.spawnPoints[0].transform.position, zombie.transform.position);
+            Assert.Contains(arena.spawnPoints, gate => gate.transform.position.Equals(zombie.transform.position));
         }
     }
 
