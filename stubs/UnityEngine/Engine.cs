@@ -49,7 +49,7 @@ namespace UnityEngine
             foreach (var item in destroyQueue.Where(d => d.time <= Time.time).ToList())
             {
                 destroyQueue.Remove(item);
-                Kill(item.target is GameObject g ? Tree(g).SelectMany(c => c.components.Cast<Object>().Prepend(c)) : new[] { item.target });
+                Kill(item.target is GameObject g ? Tree(g).SelectMany(o => o.components.Cast<Object>().Prepend(o)) : new[] { item.target });
             }
             Input.EndFrame();
         }
