@@ -171,7 +171,7 @@ namespace UnityEngine
             }
         }
 
-        static List<Component> Live()
+        internal static List<Component> Live()
         {
             return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).ToList();
         }

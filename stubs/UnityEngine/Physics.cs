@@ -102,7 +102,7 @@ namespace UnityEngine
 
         static List<BoxCollider> Boxes()
         {
-            return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<BoxCollider>().ToList();
+            return Engine.Live().OfType<BoxCollider>().ToList();
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
@@ -164,7 +164,7 @@ namespace UnityEngine
 
         internal static void Step()
         {
-            foreach (Rigidbody body in Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Rigidbody>().ToList())
+            foreach (Rigidbody body in Engine.Live().OfType<Rigidbody>().ToList())
             {
                 body.Step(Time.fixedDeltaTime);
             }
