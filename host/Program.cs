@@ -135,13 +135,31 @@ public static class Program
             }
             if (image != null && image.enabled && image.fillAmount < 1f)
             {
-                Console.WriteLine(g.name + " fill " + image.fillAmount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
+                Console.WriteLine(g.name + " fill " + Number(image.fillAmount, "0.00"));
             }
             if (button != null && Clickable(button))
             {
                 Console.WriteLine("[" + g.name + "]");
             }
         }
+        foreach (GameObject g in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).Select(t => t.gameObject))
+        {
+            if (g.GetComponent<Rigidbody>() != null || g.GetComponent<UnityEngine.AI.NavMeshAgent>() != null || g.name.EndsWith("(Clone)"))
+            {
+                Vector3 p = g.transform.position;
+                Console.WriteLine(g.name + " at " + Number(p.x, "0.0") + " " + Number(p.y, "0.0") + " " + Number(p.z, "0.0") + " heading " + Number(g.transform.eulerAngles.y, "0"));
+            }
+        }
+        foreach (Image image in UnityEngine.Object.FindObjectsOfType<Image>().Where(i => i.enabled && i.color.a > 0f && (i.color.r < 1f || i.color.g < 1f || i.color.b < 1f)))
+        {
+            Vector3 p = image.transform.localPosition;
+            Console.WriteLine(image.name + " colour " + Number(image.color.r, "0.00") + " " + Number(image.color.g, "0.00") + " " + Number(image.color.b, "0.00") + " at " + Number(p.x, "0.00") + " " + Number(p.y, "0.00"));
+        }
+    }
+
+    static string Number(float value, string format)
+    {
+        return value.ToString(format, System.Globalization.CultureInfo.InvariantCulture);
     }
 }
 

@@ -14,6 +14,9 @@ public class HudTests
         Play.Run("wait 0.1");
         Assert.Equal(Color.red, icons[0].color);
         Assert.Equal(0f, icons[1].color.a);
+        string show = Play.Run("show");
+        Assert.Contains("RadarIcon colour 1.00 0.00 0.00 at ", show);
+        Assert.Contains("Target(Clone) at 0.0 0.0 60.0 heading 0", show);
         Vector3 offset = target.position - player.transform.position;
         Assert.Equal(offset.z / 5f, icons[0].transform.localPosition.y, 1);
         target.position = new Vector3(0f, 0f, 500f);
