@@ -13,6 +13,7 @@ public static class Program
 
     public static void Main()
     {
+        PlayerPrefs.KeepIn(Path.Combine(Directory.GetCurrentDirectory(), "PlayerPrefs.txt"));
         Start();
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")

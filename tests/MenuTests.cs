@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -7,33 +8,33 @@ public class MenuTests
     public void BrowsingShowsEachVehicleWithBuyOrPlayAndItsBars()
     {
         Play.Menu(0);
-        string raider = Play.Run("click Next", "show");
+        string raider = Play.Run("click Shop", "click Next", "show");
         Assert.Contains("Name: Raider", raider);
         Assert.Contains("Price: 2000", raider);
         Assert.Contains("[Buy]", raider);
-        Assert.Contains("HealthMax fill 0.13", Play.Run("click Shop", "show"));
-        Play.Run("click Back");
+        Assert.Contains("HealthMax fill 0.13", raider);
         string rover = Play.Run("click Prev", "show");
         Assert.Contains("Name: Rover", rover);
         Assert.Contains("[Play]", rover);
         Assert.DoesNotContain("[Prev]", rover);
-        Assert.DoesNotContain("Price:", rover);
+        Assert.DoesNotContain("\nPrice:", rover);
     }
 
     [Fact]
     public void BuyingAVehicleNeedsEnoughGold()
     {
         Play.Menu(3000);
-        string bought = Play.Run("click Next", "click Buy", "show");
+        string bought = Play.Run("click Shop", "click Next", "click Buy", "show");
         Assert.Contains("[Play]", bought);
         Assert.Contains("Gold: 1000", bought);
         Assert.Equal(1, PlayerPrefs.GetInt("store1"));
 
         Play.Menu(0);
-        string refused = Play.Run("click Next", "click Buy", "show");
+        string refused = Play.Run("click Shop", "click Next", "click Buy", "show");
         Assert.Contains("NoMoney: Not enough gold", refused);
         Assert.Contains("[Buy]", refused);
         Assert.Equal(0, PlayerPrefs.GetInt("Score"));
+        Assert.DoesNotContain("NoMoney:", Play.Run("click OK", "show"));
     }
 
     [Fact]
@@ -58,7 +59,7 @@ public class MenuTests
 
         Global.ships[1].healthLvl = 0;
         Play.Menu(1000);
-        Play.Run("click Next", "click Shop", "click UpHealth");
+        Play.Run("click Shop", "click Next", "click UpHealth");
         Assert.Equal(0, Global.ships[1].healthLvl);
         Assert.Equal(1000, PlayerPrefs.GetInt("Score"));
     }
@@ -134,14 +135,12 @@ public class MenuTests
     public void TheMenuFlagOpensMenuOrShopAndQuittingResetsIt()
     {
         Play.Menu(0);
-        PlayerPrefs.SetInt("MM", -1);
-        Program.Start();
-        string shop = Play.Run("show");
+        string shop = Play.Run("click Shop", "click Play", "click Pause", "click Menu", "show");
         Assert.Contains("[UpHealth]", shop);
         Assert.Contains("[Back]", shop);
-        Assert.DoesNotContain("[Next]", shop);
+        Assert.DoesNotContain("[Shop]", shop);
         string menu = Play.Run("click Back", "show");
-        Assert.Contains("[Next]", menu);
+        Assert.Contains("[Shop]", menu);
         Assert.DoesNotContain("[Back]", menu);
         Play.Run("click Shop");
         Assert.Equal(-1, PlayerPrefs.GetInt("MM"));
@@ -150,9 +149,35 @@ public class MenuTests
     }
 
     [Fact]
+    public void APurchaseAndTheGoldSurviveARestart()
+    {
+        string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        Play.Menu(3000);
+        PlayerPrefs.KeepIn(path);
+        try
+        {
+            Play.Run("click Shop", "click Next", "click Buy");
+            Engine.Quit();
+            PlayerPrefs.DeleteAll();
+            PlayerPrefs.KeepIn(path);
+            Program.Start();
+            string restarted = Play.Run("show");
+            Assert.Contains("Gold: 1000", restarted);
+            Assert.Contains("[Shop]", restarted);
+            Assert.Contains("[Play]", Play.Run("click Shop", "click Next", "show"));
+        }
+        finally
+        {
+            PlayerPrefs.KeepIn(null);
+            File.Delete(path);
+        }
+    }
+
+    [Fact]
     public void ResizerStretchesButtonsToTheScreen()
     {
         Play.Menu(0);
+        Play.Run("click Shop");
         Transform next = GameObject.Find("Next").transform;
         Assert.Equal(400f, next.position.x, 1);
         Play.Run("key U down", "key U up");

@@ -30,6 +30,10 @@ static class Play
     public static pPlayer Game(int gold = 0, string mode = "Play")
     {
         Menu(gold, 0, 1);
+        if (mode == "Play")
+        {
+            Run("click Shop");
+        }
         Run("click " + mode);
         return Object.FindObjectOfType<pPlayer>();
     }

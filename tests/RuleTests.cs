@@ -8,7 +8,7 @@ public class RuleTests
     public void AnExactBalanceBuysAVehicle()
     {
         Play.Menu(2000);
-        Assert.Contains("[Play]", Play.Run("click Next", "click Buy", "show"));
+        Assert.Contains("[Play]", Play.Run("click Shop", "click Next", "click Buy", "show"));
         Assert.Equal(0, PlayerPrefs.GetInt("Score"));
     }
 

@@ -60,6 +60,7 @@ namespace UnityEngine
             {
                 Call(c, "OnApplicationQuit");
             }
+            PlayerPrefs.Save();
             Clear();
         }
 

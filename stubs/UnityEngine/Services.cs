@@ -1,7 +1,10 @@
-// Stand-in for the Unity engine's player services: time, logging, saved settings, application,
-// screen, input, sound, camera, animation and the Inspector attributes.
+// Stand-in for the Unity engine's player services: time, logging, saved settings (in memory or a
+// file), application, screen, input, sound, camera, animation and the Inspector attributes.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -43,6 +46,22 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        static string file;
+
+        /// <summary>
+        /// Keeps the settings in a file, a line a key (key, type, value): reads it now, writes it on Save.
+        /// </summary>
+        public static void KeepIn(string path)
+        {
+            file = path;
+            if (File.Exists(path))
+            {
+                foreach (string[] line in File.ReadAllLines(path).Select(l => l.Split('\t')).Where(l => l.Length == 3))
+                {
+                    values[line[0]] = line[1] == "int" ? (object)int.Parse(line[2], CultureInfo.InvariantCulture) : float.Parse(line[2], CultureInfo.InvariantCulture);
+                }
+            }
+        }
 
         public static int GetInt(string key, int defaultValue = 0)
         {
@@ -60,7 +79,13 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { values[key] = value; }
         public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
+        public static void Save()
+        {
+            if (file != null)
+            {
+                File.WriteAllLines(file, values.Select(v => v.Key + "\t" + (v.Value is int ? "int" : "float") + "\t" + Convert.ToString(v.Value, CultureInfo.InvariantCulture)));
+            }
+        }
     }
 
     public static class Application
