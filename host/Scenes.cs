@@ -86,7 +86,7 @@ public static class Scenes
         {
             GameObject point = Place(Make("Spawn" + i), spawnPoints[i, 0], spawnPoints[i, 1]);
             point.tag = "Spawn";
-            Box(point, new Vector3(6f, 4f, 6f), true);
+            Box(point, new Vector3(20f, 4f, 20f), true);
             point.AddComponent<MeshRenderer>();
             point.AddComponent<pSpawn>();
         }
@@ -127,7 +127,7 @@ public static class Scenes
         traffic.carPrefab = civilian;
         traffic.waypoints = new[] { waypoints[0] };
         traffic.carCount = 1;
-        GameObject trafficCar = Place(Make("TrafficCar"), 60f, 10f);
+        GameObject trafficCar = Place(Make("TrafficCar"), 60f, 15f);
         trafficCar.AddComponent<NavMeshAgent>();
         trafficCar.AddComponent<AICT>();
         Box(trafficCar, new Vector3(2f, 2f, 4f), false);

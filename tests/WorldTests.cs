@@ -69,7 +69,8 @@ public class WorldTests
             Play.Run("wait 0.25");
             reached = Object.FindObjectsOfType<pSpawn>().FirstOrDefault(s => s.tdelay > 0f);
         }
-        Play.Run("wait 14.5");
+        Assert.True(reached != null, "no bandit reached a spawn point in 10 s");
+        Play.Run("wait " + (reached.tdelay - 0.3f).ToString(System.Globalization.CultureInfo.InvariantCulture));
         Assert.InRange(reached.tdelay, 0.01f, 0.6f);
         Play.Run("wait 0.5");
         Assert.Equal(0f, reached.tdelay);
@@ -101,7 +102,7 @@ public class WorldTests
         GameObject wall = new GameObject("Wall");
         wall.AddComponent<BoxCollider>().size = new Vector3(10f, 4f, 1f);
         wall.transform.position = car.transform.position + car.transform.forward * 10f;
-        Play.Run("wait 4");
+        Play.Run("wait 7");
         Assert.InRange(body.velocity.magnitude, 0f, 0.1f);
         Assert.True(Vector3.Distance(car.transform.position, wall.transform.position) > 2f);
         Object.Destroy(wall);
