@@ -165,6 +165,13 @@ public class MenuTests
             Assert.Contains("Gold: 1000", restarted);
             Assert.Contains("[Shop]", restarted);
             Assert.Contains("[Play]", Play.Run("click Shop", "click Next", "show"));
+            Play.Run("click Play", "click BuyRepair");
+            Engine.Quit();
+            PlayerPrefs.DeleteAll();
+            PlayerPrefs.KeepIn(path);
+            Program.Start();
+            Assert.Contains("Gold: 900", Play.Run("show"));
+            Assert.Contains("RepairOwned: 1", Play.Run("click Shop", "click Next", "click Play", "show"));
         }
         finally
         {

@@ -60,8 +60,8 @@ namespace UnityEngine
             {
                 Call(c, "OnApplicationQuit");
             }
-            PlayerPrefs.Save();
             Clear();
+            PlayerPrefs.Save();
         }
 
         internal static void Clear()
