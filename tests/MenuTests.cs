@@ -153,6 +153,7 @@ public class MenuTests
     {
         string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         Play.Menu(3000);
+        PlayerPrefs.SetInt("BoosterRepair", 0);
         PlayerPrefs.KeepIn(path);
         try
         {
