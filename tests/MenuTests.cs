@@ -158,19 +158,13 @@ public class MenuTests
         try
         {
             Play.Run("click Shop", "click Next", "click Buy");
-            Engine.Quit();
-            PlayerPrefs.DeleteAll();
-            PlayerPrefs.KeepIn(path);
-            Program.Start();
+            Restart();
             string restarted = Play.Run("show");
             Assert.Contains("Gold: 1000", restarted);
             Assert.Contains("[Shop]", restarted);
             Assert.Contains("[Play]", Play.Run("click Shop", "click Next", "show"));
             Play.Run("click Play", "click BuyRepair");
-            Engine.Quit();
-            PlayerPrefs.DeleteAll();
-            PlayerPrefs.KeepIn(path);
-            Program.Start();
+            Restart();
             Assert.Contains("Gold: 900", Play.Run("show"));
             Assert.Contains("RepairOwned: 1", Play.Run("click Shop", "click Next", "click Play", "show"));
         }
@@ -178,6 +172,14 @@ public class MenuTests
         {
             PlayerPrefs.KeepIn(null);
             File.Delete(path);
+        }
+
+        void Restart()
+        {
+            Engine.Quit();
+            PlayerPrefs.DeleteAll();
+            PlayerPrefs.KeepIn(path);
+            Program.Start();
         }
     }
 
