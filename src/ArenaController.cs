@@ -48,18 +48,18 @@ public class ArenaController : MonoBehaviour
       float chanse = Random.Range (0, 1f);
       if (chanse <= bossChanse)
       {
-        zombies.Add (Instantiate (largeZombies [Random.Range (0, largeZombies.Length)], spawnPoints [Random.Range (0, gatesNumber - 1)].transform.position, Quaternion.identity) as GameObject);
+        zombies.Add (Instantiate (largeZombies [Random.Range (0, largeZombies.Length)], spawnPoints [Random.Range (0, gatesNumber)].transform.position, Quaternion.identity) as GameObject);
         zombies [currentZombies].GetComponent<ZombieController> ().inListNumber = currentZombies;
         zombies [currentZombies].GetComponent<ZombieController> ().myArena = this;
 
       } else if (chanse <= bossChanse + sergChanse)
       { 
-        zombies.Add (Instantiate (mediumZombies [Random.Range (0, mediumZombies.Length)], spawnPoints [Random.Range (0, gatesNumber - 1)].transform.position, Quaternion.identity) as GameObject);
+        zombies.Add (Instantiate (mediumZombies [Random.Range (0, mediumZombies.Length)], spawnPoints [Random.Range (0, gatesNumber)].transform.position, Quaternion.identity) as GameObject);
         zombies [currentZombies].GetComponent<ZombieController> ().inListNumber = currentZombies;
         zombies [currentZombies].GetComponent<ZombieController> ().myArena = this;
       } else
       {
-        zombies.Add (Instantiate (smallZombies [Random.Range (0, smallZombies.Length)], spawnPoints [Random.Range (0, gatesNumber - 1)].transform.position, Quaternion.identity) as GameObject);
+        zombies.Add (Instantiate (smallZombies [Random.Range (0, smallZombies.Length)], spawnPoints [Random.Range (0, gatesNumber)].transform.position, Quaternion.identity) as GameObject);
         zombies [currentZombies].GetComponent<ZombieController> ().inListNumber = currentZombies;
         zombies [currentZombies].GetComponent<ZombieController> ().myArena = this;
       }

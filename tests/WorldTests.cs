@@ -125,6 +125,7 @@ public class WorldTests
     {
         PlayerPrefs.SetFloat("bs", 0.02f);
         PlayerPrefs.SetFloat("srg", 0.1f);
+        Random.InitState(1);
         Play.Game();
         ArenaController arena = Object.FindObjectOfType<ArenaController>();
         Play.Run("wait 8");
@@ -136,6 +137,7 @@ public class WorldTests
             Assert.Same(arena, zombie.myArena);
             Assert.Contains(arena.spawnPoints, gate => gate.transform.position.Equals(zombie.transform.position));
         }
+        Assert.Equal(2, arena.zombies.Select(z => z.transform.position).Distinct().Count());
     }
 
     [Theory]
