@@ -34,10 +34,10 @@ public class pStars : MonoBehaviour {
             }
             else if (x > 3)
             {
-                // At 3 or fewer police no branch runs, so the previous stars stay lit.
                 for (int i = 0; i < 1; i++) star[i].SetActive(true);
                 for (int i = 1; i < 5; i++) star[i].SetActive(false);
             }
+            else for (int i = 0; i < 5; i++) star[i].SetActive(false);
         }
     }
 }

@@ -43,6 +43,11 @@ public class HudTests
             new GameObject("Police").tag = "Police";
         }
         Assert.Contains("Star5: *", Play.Run("wait 5.1", "show"));
+        foreach (GameObject police in GameObject.FindGameObjectsWithTag("Police"))
+        {
+            Object.Destroy(police);
+        }
+        Assert.DoesNotContain("Star", Play.Run("wait 5.1", "show"));
     }
 
     [Fact]
