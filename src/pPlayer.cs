@@ -64,6 +64,7 @@ public class pPlayer : MonoBehaviour
     public float scalar;
     private Vector3 Direction; //вектор направления
     public bool Move; //двигаемся ли
+    private bool wasMove;
     public float speedValue; //скорость
     public float freeSpeedCup;
     public float damageSelf;
@@ -423,12 +424,13 @@ public class pPlayer : MonoBehaviour
                 KR = false;
             }
         }
-        else
+        else if (wasMove)
         {
             KR = false;
             KL = false;
             KU = false;
         }
+        wasMove = Move;
     }
 
     private void FixedUpdate()

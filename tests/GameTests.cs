@@ -21,6 +21,13 @@ public class GameTests
         Assert.InRange(player.wheelTr[0].transform.localEulerAngles.y, 19f, 20f);
         Assert.True(player.cam.GetComponent<Camera>().fieldOfView > 62f);
         Play.Run("axis Horizontal 0");
+        player.Move = false;
+        Play.Run("wait 1");
+        Vector3 stopped = player.transform.position;
+        player.OnDown();
+        Play.Run("wait 1");
+        player.Move = true;
+        Assert.True(Vector3.Distance(stopped, player.transform.position) > 3f);
     }
 
     [Fact]
