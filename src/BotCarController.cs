@@ -99,7 +99,7 @@ public class BotCarController : MonoBehaviour
   }
   public void CheckHealth ()
   {
-    if (currentHealth <= 0)
+    if (currentHealth <= 0 && !CompareTag ("Wall"))
     {
       // Runs once per death: health is reset to 100 below, so this branch does not repeat next
       // frame.
@@ -129,6 +129,7 @@ public class BotCarController : MonoBehaviour
       rBody.AddTorque (Vector3.right * 1000000);
       Destroy (GetComponent<RCCCarControllerV2> ());
       Destroy (GetComponent<RCCAICarController> ());
+      Destroy (weaponController);
       currentHealth = 100;
       // The wreck is removed after 10 seconds.
       Destroy (gameObject, 10);

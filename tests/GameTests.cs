@@ -106,5 +106,11 @@ public class GameTests
         Play.Run("wait 20");
         Assert.True(Vector3.Distance(police.transform.position, player.transform.position) < start / 4);
         Assert.True(player.health < player.maxHealth);
+        police.currentHealth = 0f;
+        Target().weaponController.enabled = false;
+        Play.Run("wait 0.1");
+        float health = player.health;
+        Play.Run("wait 4");
+        Assert.Equal(health, player.health);
     }
 }
