@@ -81,7 +81,7 @@ public class Bandit : MonoBehaviour
     }
     public Vector3 FindNewTarget(){
         //найдем ближайший спавн,который нам подходит
-        int ind=0;
+        int ind=indPrevSpawn;
         dmin=999999f;
         for(int a=0;a<vspawns.Length;a++){
             dt=Vector3.Distance(transform.position, vspawns[a]);
@@ -92,8 +92,8 @@ public class Bandit : MonoBehaviour
                 ind=a;
             }
         }
-        // Reached only when nothing qualified and ind kept its default 0, which equals
-        // indPrevSpawn. The second pass drops the distance rule and the previous-point rule.
+        // Reached only when nothing qualified and ind kept its start value, indPrevSpawn. The second
+        // pass drops the distance rule and the previous-point rule.
         if(ind==indPrevSpawn){
             dmin=999999f;
             for(int a=0;a<vspawns.Length;a++){
@@ -145,7 +145,7 @@ public class Bandit : MonoBehaviour
 	void OnCollisionEnter(Collision col){
 		if (!isdead) {
 			if (col.gameObject.CompareTag ("Player")) {
-				if (ft < 0.5f) {
+				if (ft <= 0f) {
 					ft=0.1f;
 					// Each hit costs 3 health and scores 5 + 2 × car index points.
 					health-=3;
