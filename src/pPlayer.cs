@@ -581,7 +581,7 @@ public class pPlayer : MonoBehaviour
 
         #region cheatForMenuRollbak 
         timerDamage -= Time.deltaTime;
-        if (Input.GetKeyDown(KeyCode.R))
+        if (Input.GetKeyDown(KeyCode.R) && GameObject.Find("Lose"))
         {
             GameObject.Find("PlayerCar" + PlayerPrefs.GetInt("CurrentCar")).GetComponent<pPlayer>().health = 100;
             GameObject.Find("PlayerCar" + PlayerPrefs.GetInt("CurrentCar")).GetComponent<pPlayer>().gameover = false;
@@ -626,7 +626,7 @@ public class pPlayer : MonoBehaviour
                 {
                     // Front wheels ease toward ±20° at 15°/s and are clamped at the target.
                     wantToLerpAngle = -20;
-                    if (Mathf.Abs(rotatorValue - wantToLerpAngle) > 1)
+                    if (i == 0 && Mathf.Abs(rotatorValue - wantToLerpAngle) > 1)
                     {
                         rotatorValue -= Time.deltaTime * 15;
                     }
@@ -652,7 +652,7 @@ public class pPlayer : MonoBehaviour
                 for (int i = 0; i < wheelTr.Length; i++)
                 {
                     wantToLerpAngle = 20;
-                    if (Mathf.Abs(rotatorValue - wantToLerpAngle) > 1)
+                    if (i == 0 && Mathf.Abs(rotatorValue - wantToLerpAngle) > 1)
                     {
                         rotatorValue += Time.deltaTime * 15;
                     }

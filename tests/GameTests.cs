@@ -18,7 +18,7 @@ public class GameTests
         Assert.Equal(0f, player.transform.eulerAngles.y, 1);
         Play.Run("axis Horizontal 1", "wait 1");
         Assert.InRange(player.transform.eulerAngles.y, 10f, 180f);
-        Assert.InRange(player.wheelTr[0].transform.localEulerAngles.y, 19f, 20f);
+        Assert.InRange(player.wheelTr[1].transform.localEulerAngles.y, 14f, 16f);
         Assert.True(player.cam.GetComponent<Camera>().fieldOfView > 62f);
         Play.Run("axis Horizontal 0");
         player.Move = false;
