@@ -101,8 +101,8 @@ public class BotCarController : MonoBehaviour
   {
     if (currentHealth <= 0 && !CompareTag ("Wall"))
     {
-      // Runs once per death: health is reset to 100 below, so this branch does not repeat next
-      // frame.
+      // Runs once per death: the wreck is tagged Wall below, so neither water nor fire on it runs
+      // this branch again.
       SpawnEnemyCar.Instance.civCars.Remove (gameObject);
       if (!isAggro)
       {
