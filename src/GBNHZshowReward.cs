@@ -108,7 +108,7 @@ public class GBNHZshowReward : MonoBehaviour
 	public void ShowReward()
 	{
 		t = loadtime;
-		Heyzap.HZIncentivizedAd.Fetch();
+		HZIncentivizedAd.Fetch();
 	}
 
 	private void Update()
@@ -117,14 +117,14 @@ public class GBNHZshowReward : MonoBehaviour
 		t -= Time.unscaledDeltaTime;
 		// Starting at 3.5, nothing happens for 1.5 s; availability is then polled until t drops
 		// below 0.
-		if (!(t < 2f))
+		if (t >= 2f)
 		{
 			return;
 		}
 		if (t < 0f)
 		{
 			btn.GetComponent<GBNHZbtnReward>().EndLoading();
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 		if (HZIncentivizedAd.IsAvailable())
 		{
@@ -132,7 +132,7 @@ public class GBNHZshowReward : MonoBehaviour
 			t = updatetime;
 			HZIncentivizedAd.Show();
 			btn.GetComponent<GBNHZbtnReward>().EndLoading();
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 	}
 }
