@@ -9,8 +9,8 @@ public class Radar : MonoBehaviour
     public GameObject[] gr;
     public Transform pltr;
     pPlayer plc;
-    GameObject[] animals;
-    GameObject[] animals2;
+    GameObject[] targets;
+    GameObject[] waterballs;
     const float MAXR = 150;
     public float distance;
     public float coaf;
@@ -21,8 +21,8 @@ public class Radar : MonoBehaviour
         // A fully transparent white, used to hide icons without deactivating them.
         calpha = new Color(1, 1, 1, 0);
         Transform pls = GameObject.Find("PlayerCar" + PlayerPrefs.GetInt("CurrentCar")).transform;
-        animals = GameObject.FindGameObjectsWithTag("FIRE");
-        animals2 = GameObject.FindGameObjectsWithTag("Waterball");
+        targets = GameObject.FindGameObjectsWithTag("FIRE");
+        waterballs = GameObject.FindGameObjectsWithTag("Waterball");
         gr = GameObject.FindGameObjectsWithTag("radar");
     }
 
@@ -35,13 +35,13 @@ public class Radar : MonoBehaviour
         if (!up)
         {
             // The first Update searches again, picking up FIRE objects spawned after Start.
-            animals = GameObject.FindGameObjectsWithTag("FIRE");
+            targets = GameObject.FindGameObjectsWithTag("FIRE");
             up = true;
         }
 
     	// The search is repeated about once every 200 frames, to keep FindGameObjectsWithTag out
     	// of every frame.
-    	if(Time.frameCount%200==1) animals = GameObject.FindGameObjectsWithTag("FIRE");
+    	if(Time.frameCount%200==1) targets = GameObject.FindGameObjectsWithTag("FIRE");
 		
     	a = pltr.transform.rotation.eulerAngles.y;
         // The radar turns with the player's yaw, so icons are placed in world axes and rotate with
@@ -55,18 +55,18 @@ public class Radar : MonoBehaviour
         {
             gr[i].GetComponent<Image>().color = calpha;
         }
-        for (int i = 0; i < animals.Length; i++)
+        for (int i = 0; i < targets.Length; i++)
         {
-            if (animals[i] != null && i < gr.Length)
+            if (targets[i] != null && i < gr.Length)
             {
             
-                Vector3 duv = animals[i].transform.position - pltr.position;
+                Vector3 duv = targets[i].transform.position - pltr.position;
                 // The offset is compared by squared length, so distance is a squared range. A
                 // value of 2500 means 50 units.
                 if (duv.sqrMagnitude < distance)
                 {
                     // Objects carrying a Coin component are shown in blue, and all others in red.
-                    if (animals[i].gameObject.GetComponent<Coin>() == false) gr[i].GetComponent<Image>().color = Color.red;
+                    if (targets[i].gameObject.GetComponent<Coin>() == false) gr[i].GetComponent<Image>().color = Color.red;
                     else gr[i].GetComponent<Image>().color = Color.blue;
                 }
                 else
